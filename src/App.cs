@@ -1734,5 +1734,18 @@ namespace Multi_Convert
             // The earlier text is put back even if that unit no longer appears in the list.
             lstFrom.Text = tmpText;
         }
+
+        /// <summary>
+        /// Returns the Conversions row with this name, or null when there is none.
+        /// </summary>
+        public static DataRow findConversion(string name)
+        {
+            foreach (DataRow dr in db.Tables["Conversions"].Rows)
+            {
+                if (dr.RowState != DataRowState.Deleted && dr["Name"].ToString() == name)
+                    return dr;
+            }
+            return null;
+        }
     }
 }
