@@ -49,6 +49,17 @@ namespace Multi_Convert.Tests
             main.Dispose();
         }
 
+        /// <summary>
+        /// Selects a family in the left list and, when from is given, its function from → to.
+        /// </summary>
+        public static void Select(frmMain main, string family, string from = null, string to = null)
+        {
+            main.lstConversions.Items.Cast<ListViewItem>().First(i => i.Text == family).Selected = true;
+            if (from != null)
+                main.lstFunctions.Items.Cast<ListViewItem>().First(i => i.Text == from && i.SubItems[1].Text == to).Selected = true;
+            Application.DoEvents();
+        }
+
         public static object Call(object target, string method, params object[] args)
         {
             Type type = target as Type ?? target.GetType();
@@ -68,18 +79,27 @@ namespace Multi_Convert.Tests
         public static List<string> Answering(Action act, params Action<Form>[] answer)
         {
             List<string> shown = new List<string>();
-            int next = 0;
+            int next = 0, waited = 0;
             Form seen = null;
             Timer timer = new Timer();
             timer.Interval = 100;
             timer.Tick += delegate
             {
                 Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                // A window left unanswered for ten seconds is closed, so a fault fails the test
+                // instead of hanging it.
+                if (top != null && top == seen && ++waited > 100)
+                    top.Close();
                 if (top == null || top == seen || next >= answer.Length)
                     return;
+                waited = 0;
                 seen = top;
-                shown.Add(string.Join(" ", Texts(top)));
-                answer[next++](top);
+                // Mono's message box draws its text itself and keeps it in msgbox_text.
+                FieldInfo message = top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                shown.Add(string.Join(" ", Texts(top)) + (message == null ? "" : " " + message.GetValue(top)));
+                // Answered after the tick returns, so a window that the answer opens gets ticks too.
+                Action<Form> reply = answer[next++];
+                top.BeginInvoke((MethodInvoker)delegate { reply(top); });
             };
             timer.Start();
             try { act(); }
