@@ -1607,7 +1607,7 @@ namespace Multi_Convert
                 bool valid = (tmpdb.Tables["Header"].Rows.Find("Application")["Value"].ToString() == Application.ProductName);
 
                 tmpdb.Dispose();
-                return true;
+                return valid;
             }
             catch (Exception)
             {

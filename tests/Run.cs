@@ -88,10 +88,14 @@ namespace Multi_Convert.Tests
                 Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
                 // A window left unanswered for ten seconds is closed, so a fault fails the test
                 // instead of hanging it.
-                if (top != null && top == seen && ++waited > 100)
-                    top.Close();
-                if (top == null || top == seen || next >= answer.Length)
+                if (top == null)
                     return;
+                if (top == seen || next >= answer.Length)
+                {
+                    if (++waited > 100)
+                        top.Close();
+                    return;
+                }
                 waited = 0;
                 seen = top;
                 // Mono's message box draws its text itself and keeps it in msgbox_text.

@@ -15,7 +15,6 @@ namespace Multi_Convert.Tests
             Assert.Equal(new[] { "Angle", "Area", "Length", "Mass", "Pressure", "Speed", "Torque", "Volume" }, families);
             Assert.True(File.Exists(UserSettings.DBfile));
             Assert.True(File.Exists(Run.SettingsFile));
-            System.Console.WriteLine(UserSettings.DBfile + " " + Application.ProductName);
 
             App.db.Tables["Conversions"].Rows[0]["Name"] = "Angles";
             App.saveDatabase(App.db, UserSettings.DBfile);
@@ -25,6 +24,20 @@ namespace Multi_Convert.Tests
             main = Run.Start();
             Assert.Equal("Angles", main.lstConversions.Items[0].Text);
             Assert.False(main.Settings.StartCenterScreen);
+            Run.Exit(main);
+        }
+
+        [Fact]
+        public void SelectingAFamilyListsItsFunctionsAndOneSelectedFunctionEnablesEdit()
+        {
+            frmMain main = Run.Fresh();
+            Run.Select(main, "Angle");
+            Assert.Equal(6, main.lstFunctions.Items.Count);
+            Assert.Contains(main.lstFunctions.Items.Cast<ListViewItem>(), i => i.Text == "grad" && i.SubItems[1].Text == "deg" && i.SubItems[2].Text == "0.9");
+            ToolStripItem edit = Run.Field<ToolStripItem>(main, "tsbEdit");
+            Assert.False(edit.Enabled);
+            Run.Select(main, "Angle", "grad", "deg");
+            Assert.True(edit.Enabled);
             Run.Exit(main);
         }
     }
