@@ -1591,8 +1591,8 @@ namespace Multi_Convert
 
         /// <summary>
         /// Returns true only if the file reads as XML with its inline schema and contains a Header
-        /// table with an "Application" row. A missing file, bad XML, a missing table or a missing
-        /// row all throw here and return false.
+        /// table with an "Application" row whose Value is this program's name. A missing file, bad
+        /// XML, a missing table or a missing row all throw here and return false.
         /// </summary>
         public static bool validateDatabase(string strFile)
         {
