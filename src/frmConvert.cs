@@ -231,14 +231,10 @@ namespace Multi_Convert
         {
             cmbFrom.Items.Clear();
             cmbTo.Items.Clear();
-            DataRow family = App.findConversion(cmbConversion.Text);
-            if (family != null)
+            foreach (DataRow row in familyFunctions())
             {
-                foreach (DataRow row in family.GetChildRows("ConversionFunctions"))
-                {
-                    if (!cmbFrom.Items.Contains(row["From"]))
-                        cmbFrom.Items.Add(row["From"]);
-                }
+                if (!cmbFrom.Items.Contains(row["From"]))
+                    cmbFrom.Items.Add(row["From"]);
             }
             calculate();
         }
@@ -248,14 +244,10 @@ namespace Multi_Convert
             //Lists the To units of the family's rows with this From
             string s = cmbTo.Text;
             cmbTo.Items.Clear();
-            DataRow family = App.findConversion(cmbConversion.Text);
-            if (family != null)
+            foreach (DataRow row in familyFunctions())
             {
-                foreach (DataRow row in family.GetChildRows("ConversionFunctions"))
-                {
-                    if (row["From"].ToString() == cmbFrom.Text && !cmbTo.Items.Contains(row["To"]))
-                        cmbTo.Items.Add(row["To"]);
-                }
+                if (row["From"].ToString() == cmbFrom.Text && !cmbTo.Items.Contains(row["To"]))
+                    cmbTo.Items.Add(row["To"]);
             }
             //Try to put the old "To" back on it
             cmbTo.Text = s;
@@ -273,6 +265,15 @@ namespace Multi_Convert
         }
 
         /// <summary>
+        /// The chosen family's functions; none when no family is chosen.
+        /// </summary>
+        private DataRow[] familyFunctions()
+        {
+            DataRow family = App.findConversion(cmbConversion.Text);
+            return family == null ? new DataRow[0] : family.GetChildRows("ConversionFunctions");
+        }
+
+        /// <summary>
         /// Shows the value times the Multiplier of the family's function from From to To, and
         /// that function's Description. For example, 2 in to mm gives 2 × 25.4 = 50.8.
         /// </summary>
@@ -280,10 +281,7 @@ namespace Multi_Convert
         {
             txtAnswer.Text = "";
             txtNotes.Text = "";
-            DataRow family = App.findConversion(cmbConversion.Text);
-            if (family == null)
-                return;
-            foreach (DataRow row in family.GetChildRows("ConversionFunctions"))
+            foreach (DataRow row in familyFunctions())
             {
                 if (row["From"].ToString() == cmbFrom.Text && row["To"].ToString() == cmbTo.Text)
                 {

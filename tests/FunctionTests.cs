@@ -8,19 +8,14 @@ namespace Multi_Convert.Tests
 {
     public class FunctionTests
     {
-        private static void Fill(string family, string from, string to, string multiplier)
-        {
-            App.Function.cmbConversion.Text = family;
-            App.Function.cmbFrom.Text = from;
-            App.Function.cmbTo.Text = to;
-            App.Function.txtMultiplier.Text = multiplier;
-        }
-
         private static Action<Form> Enter(string family, string from, string to, string multiplier)
         {
             return delegate (Form form)
             {
-                Fill(family, from, to, multiplier);
+                App.Function.cmbConversion.Text = family;
+                App.Function.cmbFrom.Text = from;
+                App.Function.cmbTo.Text = to;
+                App.Function.txtMultiplier.Text = multiplier;
                 Run.Press("OK")(form);
             };
         }
