@@ -63,12 +63,18 @@ namespace Multi_Convert
                     WebResponse response = req.GetResponse();
                     Stream fileStream = response.GetResponseStream();
                     StreamReader streamReader = new StreamReader(fileStream);
-                    strUpdateAppName = streamReader.ReadLine().Trim();
-                    strUpdateURL = streamReader.ReadLine().Trim();
-                    strUpdateVersion = streamReader.ReadLine().Trim();
-                    streamReader.Close();
-                    fileStream.Close();
-                    response.Close();
+                    try
+                    {
+                        strUpdateAppName = streamReader.ReadLine().Trim();
+                        strUpdateURL = streamReader.ReadLine().Trim();
+                        strUpdateVersion = streamReader.ReadLine().Trim();
+                    }
+                    finally
+                    {
+                        streamReader.Close();
+                        fileStream.Close();
+                        response.Close();
+                    }
 
                     if (strAppTitle == strUpdateAppName)
                     {
@@ -110,7 +116,7 @@ namespace Multi_Convert
                 }
                 catch (Exception ex)
                 {
-                    if (ex.Message == "The operation was canceled.")
+                    if (ex is OperationCanceledException)
                     {
                         try
                         {

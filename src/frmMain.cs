@@ -535,12 +535,11 @@ namespace Multi_Convert
             App.Convert = new frmConvert();
             App.Function = new frmFunction();
 
-            // If the settings cannot be read, the user is told and the application is asked to
-            // exit.
+            // If the settings cannot be read, the user is told and the application exits.
             if (!LoadSettings())
             {
                 System.Windows.Forms.MessageBox.Show("Settings could not be acquired.  " + Application.ProductName + " will now exit.", System.Windows.Forms.Application.ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                System.Windows.Forms.Application.Exit();
+                Environment.Exit(1);
             }
             // App.initialize relies on Settings being set by LoadSettings above.
             App.initialize();

@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -25,6 +27,32 @@ namespace Multi_Convert.Tests
             Assert.Equal("Angles", main.lstConversions.Items[0].Text);
             Assert.False(main.Settings.StartCenterScreen);
             Run.Exit(main);
+        }
+
+        [Fact]
+        public void SettingsThatCannotBeWrittenEndTheProgramBeforeTheDatabaseIsMade()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            // A folder where the settings file belongs cannot be written as a file.
+            Directory.CreateDirectory(Path.Combine(folder, "Multi-Convert", "Multi-Convert", "Multi-Convert.cfg"));
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Multi-Convert.exe") + "\"");
+            start.UseShellExecute = false;
+            start.EnvironmentVariables["XDG_CONFIG_HOME"] = folder;
+            using (Process program = Process.Start(start))
+            {
+                // Each message is answered with a click on its OK button, as a user does.
+                for (int i = 0; i < 100 && !program.WaitForExit(200); i++)
+                {
+                    ProcessStartInfo click = new ProcessStartInfo("xdotool", "search --onlyvisible --pid " + program.Id + " --name ^OK$ mousemove --window %1 10 10 click 1");
+                    click.UseShellExecute = false;
+                    Process.Start(click).WaitForExit();
+                }
+                bool ended = program.HasExited;
+                if (!ended)
+                    program.Kill();
+                Assert.True(ended);
+                Assert.False(File.Exists(Path.Combine(folder, "Multi-Convert", "Multi-Convert", "Multi-Convert.dat")));
+            }
         }
 
         [Fact]
