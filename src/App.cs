@@ -141,13 +141,11 @@ namespace Multi_Convert
             // numbers directly.
             tmpdb.Tables.Add("Conversions");
             dt = tmpdb.Tables["Conversions"];
-            DataColumn dc;
-            // The dc assignments are not used afterwards. The columns are reached again by name.
-            dc = dt.Columns.Add("ID", typeof(System.Int32));
+            dt.Columns.Add("ID", typeof(System.Int32));
             dt.Columns["ID"].AutoIncrement = true;
             dt.Columns["ID"].AutoIncrementSeed = 1;
-            dc = dt.Columns.Add("Name", typeof(string));
-            dc = dt.Columns.Add("Description", typeof(string));
+            dt.Columns.Add("Name", typeof(string));
+            dt.Columns.Add("Description", typeof(string));
 
             dt.PrimaryKey = new DataColumn[] { dt.Columns["ID"] };
             dt.AcceptChanges();
@@ -204,17 +202,17 @@ namespace Multi_Convert
             // pair with no row, such as km to m, is simply not offered.
             tmpdb.Tables.Add("Functions");
             dt = tmpdb.Tables["Functions"];
-            dc = dt.Columns.Add("ID", typeof(System.Int32));
+            dt.Columns.Add("ID", typeof(System.Int32));
             dt.Columns["ID"].AutoIncrement = true;
             dt.Columns["ID"].AutoIncrementSeed = 1;
-            dc = dt.Columns.Add("ConversionID", typeof(System.Int32));
-            dc = dt.Columns.Add("From", typeof(string));
-            dc = dt.Columns.Add("To", typeof(string));
+            dt.Columns.Add("ConversionID", typeof(System.Int32));
+            dt.Columns.Add("From", typeof(string));
+            dt.Columns.Add("To", typeof(string));
             // A Multiplier is stored as a double. The Description text is formatted from it with
             // the current culture, so the decimal separator follows the user's locale at creation
             // time.
-            dc = dt.Columns.Add("Multiplier", typeof(System.Double));
-            dc = dt.Columns.Add("Description", typeof(string));
+            dt.Columns.Add("Multiplier", typeof(System.Double));
+            dt.Columns.Add("Description", typeof(string));
 
             dt.PrimaryKey = new DataColumn[] { dt.Columns["ID"] };
             dt.AcceptChanges();
