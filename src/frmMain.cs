@@ -48,7 +48,7 @@ namespace Multi_Convert
         private ToolStripSeparator toolStripSeparator1;
         public OpenFileDialog dlgOpen;
         private SaveFileDialog dlgSave;
-        //Quik Convert
+        //Quick Convert
         public ToolStripComboBox tscTo;
         public ToolStripComboBox tscFrom;
         public ToolStripLabel lblQuick;
@@ -453,7 +453,7 @@ namespace Multi_Convert
             this.ResizeBegin += new System.EventHandler(this.frmMain_ResizeBegin);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMain_FormClosing);
             this.ResizeEnd += new System.EventHandler(this.frmMain_ResizeEnd);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.frmMain_Load);
             this.menuMain.ResumeLayout(false);
             this.menuMain.PerformLayout();
             this.cmsFunctions.ResumeLayout(false);
@@ -503,13 +503,13 @@ namespace Multi_Convert
         /// </summary>
         void validateListButtons()
         {
-            int j = lstFunctions.SelectedItems.Count;
+            int count = lstFunctions.SelectedItems.Count;
             //Disable buttons if nothing is selected
-            if (j == 0) { tsbEdit.Enabled = false; tsbDelete.Enabled = false; }
+            if (count == 0) { tsbEdit.Enabled = false; tsbDelete.Enabled = false; }
             //Enable both buttons for one selection
-            if (j == 1) { tsbEdit.Enabled = true; tsbDelete.Enabled = true; }
+            if (count == 1) { tsbEdit.Enabled = true; tsbDelete.Enabled = true; }
             //All buttons except Edit if more than 1 is selected
-            if (j > 1) { tsbEdit.Enabled = false; tsbDelete.Enabled = true; }
+            if (count > 1) { tsbEdit.Enabled = false; tsbDelete.Enabled = true; }
         }
 
         public frmMain()
@@ -548,7 +548,7 @@ namespace Multi_Convert
         }
 
         #region Main Form and Window Events
-        private void Form1_Load(object sender, EventArgs e)
+        private void frmMain_Load(object sender, EventArgs e)
         {
             //Load the main window settings
             Settings.loadMainWindowSettings();
@@ -746,12 +746,12 @@ namespace Multi_Convert
             // selection.
             if (lstFunctions.SelectedItems.Count != 1)
                 return;
-            ListViewItem n = lstFunctions.SelectedItems[0];
+            ListViewItem item = lstFunctions.SelectedItems[0];
             // The message reads the family name from the parent row through the
             // ConversionFunctions relation.
-            if (MessageBox.Show("Are you sure you want to delete the conversion for " + ((DataRow)n.Tag).GetParentRow("ConversionFunctions")["Name"] + ": '" + n.Text + "' to '" + n.SubItems[1].Text + "'?", "Delete Conversion Function", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (MessageBox.Show("Are you sure you want to delete the conversion for " + ((DataRow)item.Tag).GetParentRow("ConversionFunctions")["Name"] + ": '" + item.Text + "' to '" + item.SubItems[1].Text + "'?", "Delete Conversion Function", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                ((DataRow)n.Tag).Delete();
+                ((DataRow)item.Tag).Delete();
                 // AcceptChanges commits the Delete so the row leaves the table before it is saved
                 // and before the lists are rebuilt from it.
                 App.db.AcceptChanges();
@@ -831,12 +831,12 @@ namespace Multi_Convert
                 lstFunctions.Items.Clear();
                 //Get the conversion family; Name is unique, so will only have one value/row
                 DataRow ConversionFamily = App.db.Tables["Conversions"].Select("Name = '" + lstConversions.SelectedItems[0].Text.Replace("'", "''") + "'")[0];
-                DataRow[] ColRows = ConversionFamily.GetChildRows("ConversionFunctions");
+                DataRow[] FunctionRows = ConversionFamily.GetChildRows("ConversionFunctions");
 
                 // A family with no functions left is removed the moment it is selected. It is
                 // taken out of both form combo boxes and this list, then saved, so no other list
                 // keeps showing it.
-                if (ColRows.Length == 0)//There are not functions in this conversion, delete the conversion
+                if (FunctionRows.Length == 0)//There are not functions in this conversion, delete the conversion
                 {
                     ConversionFamily.Delete();
                     //remove the unused family from other comboboxes then lstConversions
@@ -852,7 +852,7 @@ namespace Multi_Convert
                 // BeginUpdate/EndUpdate hold off redrawing until every row is added. Each item's
                 // Tag keeps its DataRow, which Edit, Delete and activation read back.
                 lstFunctions.BeginUpdate();
-                foreach (DataRow row in ColRows)
+                foreach (DataRow row in FunctionRows)
                 {
                     var item = new ListViewItem(row["From"].ToString());
                     item.Tag = row;
@@ -912,7 +912,7 @@ namespace Multi_Convert
         public void tscFrom_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             //Load up the valid conversions that can be made "From"
-            string s = tscTo.Text;
+            string oldTo = tscTo.Text;
             tscTo.Items.Clear();
             if (tscFrom.Text != "")
             {
@@ -931,7 +931,7 @@ namespace Multi_Convert
             else
                 lblQuick.Enabled = true;
             //Try to put the old "To" back on it
-            tscTo.Text = s;
+            tscTo.Text = oldTo;
             //Only allow Go if the To/From is valid
             if (tscFrom.Items.Contains(tscFrom.Text) && tscTo.Text != "")
                 tsbGo.Enabled = true;
