@@ -11,7 +11,7 @@ using Microsoft.VisualBasic.Devices;
 namespace Multi_Convert
 {
     /// <summary>
-    /// A class view server files to determine if the current app is out dated.
+    /// Reads the update servers' files to determine if the current app is out of date.
     /// </summary>
     public class Updater
     {
@@ -29,7 +29,7 @@ namespace Multi_Convert
 
         public Updater()
         {
-            bwUpdater.DoWork += bwCheckUpdate_DoWork;
+            bwUpdater.DoWork += bwUpdater_DoWork;
             bwUpdater.RunWorkerCompleted += bwUpdater_RunWorkerCompleted;
 
             dlgSave.FileOk += dlgSave_FileOK;
@@ -45,7 +45,7 @@ namespace Multi_Convert
             if (!bwUpdater.IsBusy) bwUpdater.RunWorkerAsync(intWait);
         }
 
-        private static void bwCheckUpdate_DoWork(object sender, DoWorkEventArgs e)
+        private static void bwUpdater_DoWork(object sender, DoWorkEventArgs e)
         {
             strAppTitle = ((AssemblyTitleAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyTitleAttribute))).Title;
             strAppVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString(4);

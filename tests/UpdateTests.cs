@@ -41,7 +41,7 @@ namespace Multi_Convert.Tests
                         System.Windows.Forms.Application.DoEvents();
                     WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
                     DoWorkEventArgs work = new DoWorkEventArgs(0);
-                    Run.Call(typeof(Updater), "bwCheckUpdate_DoWork", null, work);
+                    Run.Call(typeof(Updater), "bwUpdater_DoWork", null, work);
                     return work.Result;
                 }
                 finally
