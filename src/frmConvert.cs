@@ -242,7 +242,7 @@ namespace Multi_Convert
         private void cmbFrom_SelectedIndexChanged(object sender, EventArgs e)
         {
             //Lists the To units of the family's rows with this From
-            string s = cmbTo.Text;
+            string oldTo = cmbTo.Text;
             cmbTo.Items.Clear();
             foreach (DataRow row in familyFunctions())
             {
@@ -250,7 +250,7 @@ namespace Multi_Convert
                     cmbTo.Items.Add(row["To"]);
             }
             //Try to put the old "To" back on it
-            cmbTo.Text = s;
+            cmbTo.Text = oldTo;
             calculate();
         }
 
